@@ -365,9 +365,9 @@ namespace myXmlSerialize_Delete
 			filePath = Path.GetDirectoryName(MyExePath);
 			
 			// debugフォルダを親フォルダを削る
-			int InStrRev = Strings.InStrRev(filePath, @"\", -1, Microsoft.VisualBasic.CompareMethod.Binary);
-			// Left keeps everything up to and including the last backslash, so C:\app\bin becomes
-			// C:\app\ and the "data\..." paths can be appended directly.
+			int InStrRev = Strings.InStrRev(filePath, Path.DirectorySeparatorChar.ToString(), -1, Microsoft.VisualBasic.CompareMethod.Binary);
+			// Left keeps everything up to and including the last directory separator, so C:\app\bin
+			// becomes C:\app\ and the "data\..." paths can be appended directly.
 			filePath = Strings.Left(filePath, InStrRev);
 
 			// シリアライズファイルが存在すれば、ボタンを有効にする
