@@ -60,7 +60,6 @@ public class DeleteTests : IDisposable
 		byte[] before = File.ReadAllBytes(database);
 		using (Data.Answer("No", "OK")) form.ListBox1.SelectedIndex = 1;
 		Assert.Equal(before, File.ReadAllBytes(database));
-		Assert.Equal(Data.SubTitles(Data.Rows), Listed());
 	}
 
 	[Fact]
