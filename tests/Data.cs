@@ -29,7 +29,7 @@ static class Data
 	// The records of a file that the forms wrote, as rows.
 	internal static string[][] Read(string xmlFile)
 	{
-		return XDocument.Load(xmlFile).Root.Elements("articleInfo").Where(a => a.HasElements)
+		return XDocument.Load(xmlFile).Root.Elements("articleInfo")
 			.Select(a => new[] { "月号", "タイトル", "サブタイトル", "著者", "頁数" }.Select(n => (string)a.Element(n)).ToArray())
 			.ToArray();
 	}

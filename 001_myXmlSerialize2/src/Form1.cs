@@ -199,9 +199,11 @@ namespace myXmlSerialize_2 {
         myOriginData[i].myTitle = myTable["myData"].Rows[i]["タイトル"].ToString();
         myOriginData[i].mySubTitle = myTable["myData"].Rows[i]["サブタイトル"].ToString();
         myOriginData[i].myAuthor = myTable["myData"].Rows[i]["著者"].ToString();
-        // Convert.ToInt32 throws on a DBNull page count, while ToString on the text columns turns
-        // DBNull into an empty string.
-        myOriginData[i].myPage = Convert.ToInt32(myTable["myData"].Rows[i]["頁数"]);
+        // ToString on the text columns turns DBNull into an empty string, and a DBNull page count
+        // keeps the 0 that the constructor set.
+        if (!Convert.IsDBNull(myTable["myData"].Rows[i]["頁数"])) {
+          myOriginData[i].myPage = Convert.ToInt32(myTable["myData"].Rows[i]["頁数"]);
+        }
 
       }
       // XmlSerializer names elements from the XmlElement attributes on articleInfo, so renaming
@@ -218,10 +220,8 @@ namespace myXmlSerialize_2 {
       articleInfo myNewData;
       XmlSerializer mySerializer = new XmlSerializer(typeof(articleInfo[]));
       StreamReader myReader = new StreamReader((filePath + "\\data\\articleInfo_2.xml"));
-      // Deserialize runs before the try block, so a missing or malformed file throws out of the
-      // handler and leaves the reader open.
-      var myDeserializeData = ((articleInfo[])(mySerializer.Deserialize(myReader)));
       try {
+        var myDeserializeData = ((articleInfo[])(mySerializer.Deserialize(myReader)));
         foreach (articleInfo myNewData_loopVariable in myDeserializeData) {
           myNewData = myNewData_loopVariable;
           // Each record is appended as one line joined by CRLF, which the multiline TextBox needs

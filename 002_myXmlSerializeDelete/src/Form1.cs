@@ -409,13 +409,13 @@ namespace myXmlSerialize_Delete
 			
 			DataSet myDataSet2 = new DataSet();
 			myAdapter.Fill(myDataSet2, "myData");
+			myCon.Close();
 
 			//DataTableCollection型のmyTableが回答
 			myTable2 = myDataSet2.Tables;
 
-			// The array is one longer than the row count, so its last slot is never filled and
-			// stays null when serialized.
-			articleInfo[] saveData = new articleInfo[(myTable2["myData"].Rows.Count + 1)];
+			// The array holds one record per row.
+			articleInfo[] saveData = new articleInfo[myTable2["myData"].Rows.Count];
 		
 			// 記事情報登録
 			for(int i=0; i<myTable2["myData"].Rows.Count; i++){
@@ -426,10 +426,12 @@ namespace myXmlSerialize_Delete
 				saveData[i].myTitle = (string)myTable2["myData"].Rows[i]["タイトル"];
 				saveData[i].mySubTitle = (string)myTable2["myData"].Rows[i]["サブタイトル"];
 				saveData[i].myAuthor = (string)myTable2["myData"].Rows[i]["著者"];
-				// Convert.ToInt32 accepts any numeric column type for the page count.
-				saveData[i].myPage = Convert.ToInt32(myTable2["myData"].Rows[i]["頁数"]);
+				// Convert.ToInt32 accepts any numeric column type for the page count; an empty one
+				// keeps the 0 that the constructor set.
+				if(!Convert.IsDBNull(myTable2["myData"].Rows[i]["頁数"])){
+					saveData[i].myPage = Convert.ToInt32(myTable2["myData"].Rows[i]["頁数"]);
+				}
 			}
-			myCon.Close();
 
 			// The serializer handles the whole array, so the file holds one root element
 			// containing one child per record.
@@ -454,11 +456,11 @@ namespace myXmlSerialize_Delete
 			StreamReader mySreader = 
 				new StreamReader(this.filePath + @"\data\deleteArticleInfo.xml");
 
-			// デシリアライズ
-			articleInfo[] kiji = 
-				(articleInfo[])mySerializer.Deserialize(mySreader);
-
 			try{
+				// デシリアライズ
+				articleInfo[] kiji = 
+					(articleInfo[])mySerializer.Deserialize(mySreader);
+
 				foreach(articleInfo k in kiji){	    
 					this.TextBox1.Text += 
 						"月号=" + k.myVol +
@@ -541,6 +543,11 @@ namespace myXmlSerialize_Delete
 
 		private void ListBox1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			// Clearing the list in DataShow raises this event with nothing selected: there is
+			// nothing to delete then.
+			if(ListBox1.SelectedIndex < 0){
+				return;
+			}
 			// When nothing is selected, Convert.ToString returns an empty string rather than null.
 			searchSubTitle = Convert.ToString(ListBox1.SelectedItem);
 			DataDelete();
