@@ -217,13 +217,11 @@ namespace myXmlSerialize_2 {
     }
     private void Button1_Click(object sender, System.EventArgs e) {
       TextBox1.Text = string.Empty;
-      articleInfo myNewData;
       XmlSerializer mySerializer = new XmlSerializer(typeof(articleInfo[]));
       StreamReader myReader = new StreamReader((filePath + "\\data\\articleInfo_2.xml"));
       try {
         var myDeserializeData = ((articleInfo[])(mySerializer.Deserialize(myReader)));
-        foreach (articleInfo myNewData_loopVariable in myDeserializeData) {
-          myNewData = myNewData_loopVariable;
+        foreach (articleInfo myNewData in myDeserializeData) {
           // Each record is appended as one line joined by CRLF, which the multiline TextBox needs
           // to show line breaks.
           TextBox1.Text = TextBox1.Text + string.Format("月号={0}:タイトル={1}:サブタイトル={2}:著者={3}:頁数={4}", myNewData.myVol, myNewData.myTitle, myNewData.mySubTitle, myNewData.myAuthor, myNewData.myPage) + "\r\n";
