@@ -129,12 +129,12 @@ namespace myXmlSerialize_Delete
 			{
 				if (_Button1 != null)
 				{
-					((Button)_Button1).Click -= new EventHandler(this.Button1_Click);
+					_Button1.Click -= new EventHandler(this.Button1_Click);
 				}
 				_Button1 = value;
 				if (_Button1 != null)
 				{
-					((Button)_Button1).Click += new EventHandler(this.Button1_Click);
+					_Button1.Click += new EventHandler(this.Button1_Click);
 				}
 			}
 		}
@@ -165,12 +165,12 @@ namespace myXmlSerialize_Delete
 			{
 				if (_Button2 != null)
 				{
-					((Button)_Button2).Click -= new EventHandler(this.Button2_Click);
+					_Button2.Click -= new EventHandler(this.Button2_Click);
 				}
 				_Button2 = value;
 				if (_Button2 != null)
 				{
-					((Button)_Button2).Click += new EventHandler(this.Button2_Click);
+					_Button2.Click += new EventHandler(this.Button2_Click);
 				}
 			}
 		}
@@ -237,12 +237,12 @@ namespace myXmlSerialize_Delete
 			{
 				if (_Button3 != null)
 				{
-					((Button)_Button3).Click -= new EventHandler(this.Button3_Click);
+					_Button3.Click -= new EventHandler(this.Button3_Click);
 				}
 				_Button3 = value;
 				if (_Button3 != null)
 				{
-					((Button)_Button3).Click += new EventHandler(this.Button3_Click);
+					_Button3.Click += new EventHandler(this.Button3_Click);
 				}
 			}
 		}
@@ -303,7 +303,7 @@ namespace myXmlSerialize_Delete
 			this.GroupBox1.Controls.Add(this.ListBox1);
 			this.GroupBox1.Controls.Add(this.Label2);
 			this.GroupBox1.Font = new System.Drawing.Font("MS UI Gothic", 9.0F, FontStyle.Bold, GraphicsUnit.Point, ((System.Byte)(128)));
-			this.GroupBox1.ForeColor = System.Drawing.Color.FromArgb(((System.Int32)(0)), ((System.Int32)(0)), ((System.Int32)(192)));
+			this.GroupBox1.ForeColor = System.Drawing.Color.FromArgb(0, 0, 192);
 			this.GroupBox1.Location = new System.Drawing.Point(8, 64);
 			this.GroupBox1.Name = "GroupBox1";
 			this.GroupBox1.Size = new System.Drawing.Size(312, 384);
