@@ -53,11 +53,7 @@ namespace myXmlSerialize_2 {
       [System.Diagnostics.DebuggerStepThrough()]
       [MethodImpl(MethodImplOptions.Synchronized)]
       set {
-        if ((this._TextBox1 != null)) {
-        }
         this._TextBox1 = value;
-        if ((this._TextBox1 != null)) {
-        }
       }
     }
     internal virtual System.Windows.Forms.Button Button1 {
@@ -87,11 +83,7 @@ namespace myXmlSerialize_2 {
       [System.Diagnostics.DebuggerStepThrough()]
       [MethodImpl(MethodImplOptions.Synchronized)]
       set {
-        if ((this._Label1 != null)) {
-        }
         this._Label1 = value;
-        if ((this._Label1 != null)) {
-        }
       }
     }
     internal virtual System.Windows.Forms.Button Button2 {

@@ -106,17 +106,9 @@ namespace myXmlSerialize_Delete
 			{
 				return _TextBox1;
 			}
-			// Each control setter detaches the handler from the old control before attaching it to
-			// the new one, so a handler is never registered twice.
 			[MethodImpl(MethodImplOptions.Synchronized)]set
 			{
-				if (_TextBox1 != null)
-				{
-				}
 				_TextBox1 = value;
-				if (_TextBox1 != null)
-				{
-				}
 			}
 		}
 		internal virtual System.Windows.Forms.Button Button1
@@ -125,6 +117,8 @@ namespace myXmlSerialize_Delete
 			{
 				return _Button1;
 			}
+			// Each setter of a control with a handler detaches it from the old control before
+			// attaching it to the new one, so a handler is never registered twice.
 			[MethodImpl(MethodImplOptions.Synchronized)]set
 			{
 				if (_Button1 != null)
@@ -146,13 +140,7 @@ namespace myXmlSerialize_Delete
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]set
 			{
-				if (_Label1 != null)
-				{
-				}
 				_Label1 = value;
-				if (_Label1 != null)
-				{
-				}
 			}
 		}
 		internal virtual System.Windows.Forms.Button Button2
@@ -182,13 +170,7 @@ namespace myXmlSerialize_Delete
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]set
 			{
-				if (_GroupBox1 != null)
-				{
-				}
 				_GroupBox1 = value;
-				if (_GroupBox1 != null)
-				{
-				}
 			}
 		}
 		internal virtual System.Windows.Forms.Label Label2
@@ -199,13 +181,7 @@ namespace myXmlSerialize_Delete
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]set
 			{
-				if (_Label2 != null)
-				{
-				}
 				_Label2 = value;
-				if (_Label2 != null)
-				{
-				}
 			}
 		}
 		internal virtual System.Windows.Forms.ListBox ListBox1
