@@ -337,7 +337,7 @@ namespace myXmlSerialize_Delete
 			// mdbのあるパスを取得する
 			string MyExePath = Application.StartupPath;
 			// The path is trimmed twice, one level each time. For a startup path of
-			// C:\app\bin\Debug, this gives C:\app\bin.
+			// C:\app\bin\Debug, this first step gives C:\app\bin.
 			filePath = Path.GetDirectoryName(MyExePath);
 			
 			// debugフォルダを親フォルダを削る
